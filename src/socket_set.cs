@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Draws one sphere gizmo per entry; sockets must not be null.
+/// </summary>
+public class socket_set : MonoBehaviour {
+	
+	public Vector3[] sockets;
+	
+	void OnDrawGizmos()
+	{
+		Gizmos.color = Color.blue;
+		
+		for(int i = 0; i < sockets.Length; i++)
+		{
+		Gizmos.DrawWireSphere(transform.position, 0.05f);
+		}
+	}
+}
