@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class game_build : MonoBehaviour {
 	
-	public enum store{apple, amazon, google};
+	public enum store{apple, amazon, google, hot3};
 	
 	public enum strategy
 	{

@@ -41,8 +41,8 @@ public class s_leaderboard_reporter : MonoBehaviour
 
 		connected_to_gameCenter = connected;
 
-		// The interval is only checked when update_reporter is called, so nothing runs unless
-		// another script calls it.
+		// ios_social_core calls this every frame with the signed-in state; the interval is checked
+		// here.
 		if (report_timer.elapsed > report_check_duration ) 
 		{
 			report_timer.Reset();
@@ -120,6 +120,12 @@ public class s_leaderboard_reporter : MonoBehaviour
 	public void report_run_score_to_gameCenter( int run )
 	{
 		long score = dataCore.get_highest_score (run);
+
+		// The run is marked reported only when the service answers success.
+		Social.ReportScore (score, bn_engine.get_gamecenter_leaderboard_title (run), success => {
+			if (success)
+				notify_dataCore_score_reported (run);
+		});
 	}
 
 }

@@ -36,7 +36,7 @@ public class www_cross_link_handler : MonoBehaviour {
 		if(game_build.get_strat() == game_build.strategy.free_in_app) {
 			this_app_tag = "dback_ia";
 		}
-		if(game_build.get_build() == game_build.build.hot3) {
+		if(game_build.get_build() == game_build.store.hot3) {
 			setup();
 		}
 	}
