@@ -874,12 +874,10 @@ public class gameplay_director: MonoBehaviour {
 			
 			else if(action == ui_action.choose_puzzle_NEW) //start_new_level
 			{
-				
-				exit_state(gp.choose_puzzle);
-				
-				enter_state_playing_puzzle();
-				
-				start_new_level_from_txt(extra_value);
+				// One level of the current run, on a fresh clock; level_over returns to choose_puzzle.
+				playMode = play_mode.single_level;
+				act_timer.Reset();
+				start_game_specific_run_level(puzzleManager.run_id, extra_value);
 			}
 			
 			else if(action == ui_action.preview_mode){

@@ -244,6 +244,16 @@ namespace UnityEngine
 			return value;
 		}
 
+		// Loading another scene: every object goes, as Unity destroys them.
+		public static void unload_scene()
+		{
+			foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) destroy_object(g);
+			objects.Clear();
+			behaviours.Clear();
+			coroutines.Clear();
+			destroy_queue.Clear();
+		}
+
 		// The host's quit and pause, as Unity sends them to every script.
 		public static void quit() { send_all("OnApplicationQuit"); }
 		public static void pause(bool paused) { send_all("OnApplicationPause", paused); }

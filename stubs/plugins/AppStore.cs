@@ -19,7 +19,10 @@ public static class AppStore
 		done(reachable ? bought.ToArray() : new string[0]);
 	}
 
-	public static void test_mark_bought(string product_id) { bought.Add(product_id); }
-
-	public static void test_set_reachable(bool value) { reachable = value; }
+	public static void test_set(bool store_reachable, params string[] bought_products)
+	{
+		reachable = store_reachable;
+		bought.Clear();
+		bought.AddRange(bought_products);
+	}
 }
