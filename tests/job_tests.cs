@@ -99,7 +99,7 @@ namespace tests
 			using player p = new player();
 			p.into_run(1);
 			// one picked jewel, then the clear-match button empties the holder
-			jewel_seen one = player.jewels(p.look())[0];
+			jewel_seen one = player.jewels(p.look()).First(j => j.x < 540);
 			Assert.Single(player.jewels(p.send("tap " + one.x + " " + one.y, "wait 0.2").look()), j => j.picked);
 			Assert.DoesNotContain(player.jewels(p.send("press Button_Clear", "wait 0.2").look()), j => j.picked);
 

@@ -106,15 +106,17 @@ namespace tests
 		public bool make_match()
 		{
 			int before = matches(look())[0];
-			for (int attempt = 0; attempt < 15; attempt++)
+			for (int attempt = 0; attempt < 30; attempt++)
 			{
 				List<string> seen = look();
 				if (matches(seen) == null || matches(seen)[0] > before) return true;
 				List<jewel_seen> all = jewels(seen);
 				List<jewel_seen> picked = all.Where(j => j.picked).ToList();
 				string kind = picked.Count > 0 ? picked[0].kind : all.GroupBy(j => j.kind).Where(g => g.Count() >= 3).Select(g => g.Key).FirstOrDefault();
-				jewel_seen next = all.FirstOrDefault(j => !j.picked && j.kind == kind);
-				if (next == null) send("press Button_Clear", "wait 0.4");
+				// the debug console's buttons take taps on the right edge
+				jewel_seen next = all.FirstOrDefault(j => !j.picked && j.kind == kind && j.x < 540);
+				if (!all.Any(j => !j.picked && j.kind == kind)) send("press Button_Clear", "wait 0.4");
+				else if (next == null) send("wait 0.5");
 				else send("tap " + next.x + " " + next.y, "wait 0.2");
 			}
 			return false;
