@@ -220,7 +220,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					// Scripts copy only their inspector fields; engine components copy all their data.
-					if (f.IsNotSerialized || (script && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+					if (f.IsNotSerialized || (script && !f.IsPublic)) continue;
 					f.SetValue(to, remap(f.GetValue(from), map));
 				}
 			}
@@ -254,13 +254,9 @@ namespace UnityEngine
 			destroy_queue.Clear();
 		}
 
-		// The host's quit and pause, as Unity sends them to every script.
+		// The host's quit, as Unity sends it to every script.
 		public static void quit() { send_all("OnApplicationQuit"); }
-		public static void pause(bool paused) { send_all("OnApplicationPause", paused); }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 
 	public class YieldInstruction
 	{
