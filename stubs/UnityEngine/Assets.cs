@@ -34,7 +34,7 @@ namespace UnityEngine
 					min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
 					max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
 				}
-				return new Bounds { center = (min + max) / 2, size = max - min };
+				return new Bounds { size = max - min };
 			}
 		}
 

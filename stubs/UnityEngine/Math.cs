@@ -234,12 +234,11 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
 	public struct Bounds
 	{
-		public Vector3 center, size;
+		public Vector3 size;
 	}
 }

@@ -161,7 +161,7 @@ namespace UnityEngine
 				Vector3 min = box.center - box.extents, max = box.center + box.extents;
 				float near = 0, far = float.MaxValue;
 				if (!slab(o.x, d.x, min.x, max.x, ref near, ref far) || !slab(o.y, d.y, min.y, max.y, ref near, ref far) || !slab(o.z, d.z, min.z, max.z, ref near, ref far)) continue;
-				if (near < hit.distance) hit = new RaycastHit { collider = box, distance = near, point = ray.GetPoint(near) };
+				if (near < hit.distance) hit = new RaycastHit { collider = box, distance = near };
 			}
 			return hit.collider != null;
 		}
