@@ -50,11 +50,12 @@ public static class host
 		while (Time.time < end - 0.0001f) Engine.frame();
 	}
 
-	// NGUI's press on the named object, if a player could see it.
+	// NGUI's press on the named object, which reaches it only through its enabled collider on the screen.
 	static void press(string name)
 	{
 		GameObject g = GameObject.Find(name);
-		if (g == null || !visible(g.transform))
+		Collider c = g == null ? null : g.GetComponent<Collider>();
+		if (c == null || !c.enabled || !on_screen(g.transform))
 		{
 			Console.WriteLine("cannot press " + name);
 			return;
@@ -64,35 +65,33 @@ public static class host
 		Engine.frame();
 	}
 
-	// Shown by every ngui_show_element above it, and on the screen.
-	static bool visible(Transform t)
+	static bool on_screen(Transform t)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(t.position);
-		if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) return false;
-		for (; t != null; t = t.parent)
-		{
-			ngui_show_element e = t.GetComponent<ngui_show_element>();
-			if (e != null && !e.shown) return false;
-		}
-		return true;
+		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
 	}
 
 	static void look()
 	{
 		foreach (UILabel l in Engine.find_all<UILabel>())
 		{
-			if (l.enabled && l.alpha > 0 && l.text != "" && visible(l.transform)) Console.WriteLine("label " + l.name + ": " + l.text.Replace("\n", "|"));
+			if (l.enabled && l.alpha > 0 && l.text != "" && on_screen(l.transform)) Console.WriteLine("label " + l.name + ": " + l.text.Replace("\n", "|"));
 		}
 		foreach (string text in GUI.labels) Console.WriteLine("gui: " + text.Replace("\n", "|"));
-		IEnumerable<ngui_show_element> shown = Engine.find_all<ngui_show_element>().Where(e => visible(e.transform));
+		// an element is shown while widgets or colliders at or under it are on
+		IEnumerable<ngui_show_element> shown = Engine.find_all<ngui_show_element>().Where(e => on_screen(e.transform)
+			&& (e.GetComponentsInChildren<UIWidget>().Any(w => w.enabled) || e.GetComponentsInChildren<Collider>().Any(c => c.enabled)));
 		Console.WriteLine("shown: " + string.Join(", ", shown.Select(e => e.name)));
 		Console.WriteLine("playing: " + string.Join(", ", Engine.find_all<AudioSource>().Where(a => a.isPlaying && a.volume > 0).Select(a => a.name)));
 		if (GameObject.Find("Digits_Camera").GetComponent<Camera>().enabled)
 		{
-			Console.WriteLine("score: " + GameObject.Find("score_digits_object").GetComponent<digit>().score_to_display);
+			// each piece's texture offset shows one figure of the 0-9 strip
+			long score = 0;
+			foreach (Renderer piece in GameObject.Find("score_digits_object").GetComponentsInChildren<Renderer>()) score = score * 10 + (long)Math.Round(piece.sharedMaterial.mainTextureOffset.x * 10);
+			Console.WriteLine("score: " + score);
 		}
 		Transform counter = GameObject.Find("Match_Counter").transform;
-		if (visible(counter))
+		if (counter.GetComponent<Collider>().enabled && on_screen(counter))
 		{
 			int pieces = 0, holes = 0;
 			foreach (Transform socket in counter)

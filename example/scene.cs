@@ -91,6 +91,7 @@ public static class scene
 		}
 		pm.levelDatabase = db;
 		pm.current_run = db.run_1_1;
+		pm.run_id = 101;
 		pm.spline_mesh = quad;
 		pm.spline_wire = new Material("spline_wire");
 		pm.default_world_1_mat = new Material("world_1");
@@ -183,8 +184,8 @@ public static class scene
 		panel("post_game_leaderboard", tally, false);
 		button("Button_Quit_Preview", panel("Panel_Quit_Preview", root, false), ui_action.quit_preview, 0, 0, -400, "Quit Preview");
 		panel("Panel_Debug_Hide", root, true);
-		add("www_panel_board", root, -200, 400).AddComponent<www_panel_board>();
-		add("www_cross_link", root, 200, 300).AddComponent<www_cross_link_handler>();
+		pressable(add("www_panel_board", root, -200, 400)).AddComponent<www_panel_board>();
+		pressable(add("www_cross_link", root, 200, 300)).AddComponent<www_cross_link_handler>();
 		add("debug_console", root).AddComponent<debug_console>();
 	}
 
@@ -228,6 +229,13 @@ public static class scene
 		return g;
 	}
 
+	// NGUI's press reaches a button through its collider.
+	static GameObject pressable(GameObject g)
+	{
+		g.AddComponent<BoxCollider>().size = new Vector3(160, 60, 1);
+		return g;
+	}
+
 	static GameObject camera(string name, float x, float size, bool on)
 	{
 		GameObject g = add(name, null, x, 0, -20);
@@ -264,6 +272,7 @@ public static class scene
 		ngui_button_send_message b = g.AddComponent<ngui_button_send_message>();
 		b.UI_Action = action;
 		b.extra_value = value;
+		pressable(g);
 		if (text != "") g.AddComponent<UILabel>().text = text;
 		return b;
 	}
@@ -271,6 +280,7 @@ public static class scene
 	static void toggle(string name, GameObject parent, int option, float x, string off_text)
 	{
 		GameObject g = panel(name, parent, true, x, 440);
+		pressable(g);
 		ngui_button_send_message b = g.AddComponent<ngui_button_send_message>();
 		b.extra_value = option;
 		b.toggle_off_sign = label(name + "_off", g, off_text).gameObject;

@@ -32,7 +32,7 @@ public class act : MonoBehaviour {
 	
 	public void check_gameplay_clears () {
 		foreach (n_placer p in nPlacers) {
-			p.completed = p.placement_complete && p.isGameplayCleared ();
+			p.gameplay_clear = p.isGameplayCleared ();
 		}
 	}
 	

@@ -115,6 +115,8 @@ public class data_core : MonoBehaviour {
 		}
 		
 		PlayerPrefs.SetInt(get_run_score_highest_key ( run ), newScore);
+		// a new best is reported again
+		PlayerPrefs.SetBool(get_run_score_reported_key ( run ), false);
 	}
 	
 	public void set_highest_score_reported(int run){

@@ -855,13 +855,15 @@ public class gameplay_director: MonoBehaviour {
 	}
 	
 	
-	public void send_button_message(ui_action action, int extra_value){
+	public bool send_button_message(ui_action action, int extra_value){
 		// Button presses closer than 0.37s apart are dropped. The throttle timer resets only when
 		// a press is accepted.
 		if(input_wait_timekeeper.elapsed > input_wait_time){
 			process_button_message(action, extra_value);
 			input_wait_timekeeper.Reset();
+			return true;
 		}
+		return false;
 	}
 	
 	public void process_button_message(ui_action action, int extra_value)
@@ -876,6 +878,7 @@ public class gameplay_director: MonoBehaviour {
 			{
 				// One level of the current run, on a fresh clock; level_over returns to choose_puzzle.
 				playMode = play_mode.single_level;
+				current_level = extra_value;
 				act_timer.Reset();
 				start_game_specific_run_level(puzzleManager.run_id, extra_value);
 			}

@@ -4,6 +4,7 @@ using UnityEngine;
 /// Counts of each item kind to place on one line; soiled and blue counts are capped by the free
 /// slots in bannana_count.
 /// </summary>
+[System.Serializable]
 public class line_recipe  {
 	
 	public int soiled_to_create;

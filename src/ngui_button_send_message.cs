@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// An NGUI button: a press sends its action and value to the gameplay_director on Game_Core. In
-/// toggle mode a press flips toggle_on and sends options_on or options_off with extra_value.
+/// toggle mode a press sends options_on or options_off with extra_value, and flips toggle_on only
+/// when the director takes the press.
 /// </summary>
 public class ngui_button_send_message : MonoBehaviour {
 	
@@ -16,11 +17,12 @@ public class ngui_button_send_message : MonoBehaviour {
 	void OnPress (bool isPressed) {
 		if (isPressed) {
 			if (toggle_mode) {
+				UI_Action = toggle_on ? ui_action.options_off : ui_action.options_on;
+			}
+			if (sendButtonMessage () && toggle_mode) {
 				toggle_on = !toggle_on;
 				apply_toggle_visuals ();
-				UI_Action = toggle_on ? ui_action.options_on : ui_action.options_off;
 			}
-			sendButtonMessage ();
 		}
 	}
 	
@@ -30,7 +32,7 @@ public class ngui_button_send_message : MonoBehaviour {
 		}
 	}
 	
-	public void sendButtonMessage () {
-		GameObject.Find ("Game_Core").GetComponent<gameplay_director>().send_button_message (UI_Action, extra_value);
+	public bool sendButtonMessage () {
+		return GameObject.Find ("Game_Core").GetComponent<gameplay_director>().send_button_message (UI_Action, extra_value);
 	}
 }

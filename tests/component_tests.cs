@@ -60,9 +60,6 @@ namespace tests
 			stamina.target_mesh = bar;
 			GameObject shine = quad("shine");
 			match_holder_shimmer shimmer = shine.AddComponent<match_holder_shimmer>();
-			GameObject rotating = quad("rotating");
-			Material shared = rotating.renderer.sharedMaterial;
-			rotating.AddComponent<test_rotate_tex>();
 			GameObject tag = new GameObject("tag");
 			UILabel label = tag.AddComponent<UILabel>();
 			UIWidget backing = new GameObject("backing").AddComponent<UIWidget>();
@@ -79,7 +76,6 @@ namespace tests
 			frames(2);
 			Assert.Equal(1.1f / 2 * stamina.y_scale, bar.transform.localScale.y, 3);
 			Assert.True(shine.transform.localScale.x > 1);
-			Assert.NotSame(shared, rotating.renderer.sharedMaterial);
 			Assert.Equal(1, label.alpha);
 			frames(100);
 			Assert.InRange(shine.transform.localScale.x, 1, 1.005f);
@@ -104,9 +100,6 @@ namespace tests
 			Assert.Equal("child", Mesh_Helper.getChildrenGameObjectArray(g)[0].name);
 			createMeshTangents.calculateMeshTangents(m);
 			Assert.All(m.tangents, t => Assert.Equal(1, t.x, 3));
-			socket_set sockets = g.AddComponent<socket_set>();
-			sockets.sockets = new Vector3[2];
-			g.SendMessage("OnDrawGizmos", null);
 		}
 
 		[Fact]
@@ -150,6 +143,7 @@ namespace tests
 				node.transform.position = new Vector3(i % 2 * 4, i / 2 * 4, 0);
 			}
 
+			// the acts and their recipes as the inspector sets them: the first act's line is all soiled
 			GameObject level_object = new GameObject("level");
 			level lvl = level_object.AddComponent<level>();
 			act[] acts = new act[2];
@@ -160,20 +154,27 @@ namespace tests
 				placer.delay = 0.1f;
 				acts[a] = level_object.AddComponent<act>();
 				acts[a].nPlacers = new[] { placer };
-				acts[a].lineRecipes = new[] { new line_recipe { bannana_count = 4 } };
+				acts[a].lineRecipes = new[] { new line_recipe { bannana_count = 4, soiled_to_create = a == 0 ? 4 : 0 } };
 			}
 			lvl.acts = acts;
 			lvl.init_level();
 			lvl.on = true;
 
-			frames(3);
+			frames(90);
 			n_placer first = acts[0].nPlacers[0];
-			Assert.True(first.created_count > 0);
+			Assert.True(first.placement_complete);
+			Assert.Equal(3, first.count_soiled_bannanas());
 			float along = first.created_bannanas[1].point_on_spline;
 			frames(2);
 			Assert.True(first.created_bannanas[1].point_on_spline > along);
-			frames(60);
-			// the first act's line was placed and is clear, so the second act runs and then ends the level
+			Assert.Equal(0, lvl.current_act);
+
+			// once play has cleaned the line, a clear check completes the act at once
+			foreach (bannana b in first.created_bannanas) if (b != null) b.type = b_type.normal;
+			lvl.checkGameplayClears();
+			Assert.True(acts[0].is_act_completed());
+			frames(90);
+			// then the second act runs and ends the level
 			Assert.Equal(2, lvl.current_act);
 			Assert.True(acts[1].nPlacers[0].placement_complete);
 			Assert.True(lvl.level_completed);

@@ -1,32 +1,40 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace tests
 {
 	/// <summary>
-	/// One test a job, each through the start program with typed input.
+	/// One test a job, each through the start program with typed input (the first and last in this
+	/// process, to see where the panels stand and what the camera takes in).
 	/// </summary>
-	public class job_tests
+	public class job_tests : in_process
 	{
 		[Fact]
 		public void start_to_the_title()
 		{
-			using player p = new player();
-			List<string> seen = p.send("wait 1").look();
+			host.start();
+			List<string> seen = run("wait 1", "look").Split('\n').ToList();
 			Assert.Equal("Play", player.label(seen, "Button_Play"));
 			Assert.True(player.shown(seen, "Panel_Title") && player.shown(seen, "Button_SFX") && player.shown(seen, "Button_MUSIC"));
 			Assert.Null(player.label(seen, "Button_SFX_off"));
-			Assert.Contains("title spline created", p.printed);
+			Assert.Contains("title spline created", seen);
 			// the music starts on a first start, with both options on
 			Assert.Contains("playing: track_1_part1", seen);
+			// the sample run's panels are moved down to make room for it
+			Assert.Equal(-21.58f, GameObject.Find("Panel_Level_Select").transform.localPosition.y, 3);
+			Assert.Equal(-21.58f, GameObject.Find("Panel_Run_Chooser").transform.localPosition.y, 3);
 		}
 
 		[Fact]
 		public void sound_and_music_options_are_saved()
 		{
 			using player first = new player();
-			List<string> seen = first.send("wait 1", "press Button_SFX", "wait 0.5", "press Button_MUSIC", "wait 0.5").look();
+			// the second press, a frame after the first, is dropped and leaves the toggle as it was
+			List<string> seen = first.send("wait 1", "press Button_SFX", "press Button_SFX", "wait 0.5", "press Button_MUSIC", "wait 0.5").look();
 			Assert.Equal("sound off", player.label(seen, "Button_SFX_off"));
 			Assert.Equal("music off", player.label(seen, "Button_MUSIC_off"));
 			Assert.Contains("playing: ", seen);
@@ -46,8 +54,10 @@ namespace tests
 		public void title_to_level_choice()
 		{
 			using player p = new player();
-			List<string> seen = p.send("wait 1", "press Button_Play", "wait 1").look();
+			List<string> seen = p.send("wait 1", "press Button_Play", "wait 1", "press Button_Play").look();
 			Assert.False(player.shown(seen, "Panel_Title"));
+			Assert.Null(player.label(seen, "Button_Play"));
+			Assert.Contains("cannot press Button_Play", p.printed);
 			Assert.True(player.shown(seen, "Panel_Level_Select"));
 			// a locked pack keeps its preview button; an open one has none
 			Assert.True(player.shown(seen, "lvl_pak_w2_preview"));
@@ -106,7 +116,7 @@ namespace tests
 			Assert.True(p.make_match());
 			List<string> seen = p.look();
 			Assert.Equal(new[] { 1, 2 }, player.matches(seen));
-			Assert.True(long.Parse(seen.Single(l => l.StartsWith("score: ")).Substring(7)) > 0);
+			Assert.True(player.score(seen) > 0);
 			Assert.Equal("+7", player.label(seen, "Label_ActTimer_Bonus"));
 			Assert.True(p.make_match());
 			p.send("wait 2").look();
@@ -118,12 +128,14 @@ namespace tests
 		{
 			using player p = new player();
 			p.into_run(3);
-			for (int level = 1; level <= 7; level++) p.clear_level();
+			long last = 0;
+			for (int level = 1; level <= 7; level++) last = p.clear_level();
 			List<string> seen = p.look();
 			Assert.True(player.shown(seen, "Panel_Score_Tally"));
-			Assert.StartsWith("Time Bonus:|", player.label(seen, "Score_Label_Time_Best"));
+			string[] bonus = player.label(seen, "Score_Label_Time_Best").Split('|');
+			Assert.Equal("Time Bonus:", bonus[0]);
+			Assert.Equal(last + long.Parse(bonus[1], NumberStyles.AllowThousands), player.score(seen));
 			Assert.Equal("New Record!", player.label(seen, "Label_New_Record"));
-			Assert.Contains("time bonus score: ", p.printed);
 		}
 
 		[Fact]
@@ -183,7 +195,9 @@ namespace tests
 			using player p = new player();
 			// the second of level_choice's buttons, on the left of the level choice screen
 			List<string> seen = p.send("wait 1", "press Button_Play", "wait 1", "tap 56 554", "wait 1").look();
+			Assert.Contains("run id: 101 world: 1", p.printed);
 			Assert.Contains("starting new level: 2", p.printed);
+			Assert.Equal("Level 2", player.label(seen, "Label_Level_Title"));
 			Assert.NotEmpty(player.jewels(seen));
 		}
 
@@ -191,7 +205,8 @@ namespace tests
 		public void pause_keeps_the_clock_and_quit_goes_to_the_score_screen()
 		{
 			using player p = new player();
-			string before = player.label(p.into_run(1).look(), "Label_ActTimer");
+			string before = player.label(p.into_run(1).send("press Button_Yes").look(), "Label_ActTimer");
+			Assert.Contains("cannot press Button_Yes", p.printed);
 			List<string> seen = p.send("press Button_Back", "wait 5").look();
 			Assert.True(player.shown(seen, "Panel_Quit_Current"));
 			Assert.Empty(player.jewels(seen));
@@ -223,8 +238,10 @@ namespace tests
 		public void a_suspended_marathon_resumes_or_is_discarded()
 		{
 			using player first = new player();
-			first.into_run(1).clear_level();
-			string score = first.look().Single(l => l.StartsWith("score: "));
+			long cleared = first.into_run(1).clear_level();
+			// level 2's digit material keeps the score shown
+			List<string> quitting = first.look();
+			Assert.Equal(cleared, player.score(quitting));
 			first.quit();
 
 			using player again = new player(first.save);
@@ -234,7 +251,10 @@ namespace tests
 			Assert.Contains("run id: 101 world: 1", again.printed);
 			Assert.Contains("starting new level: 2", again.printed);
 			Assert.Equal("Level 2", player.label(seen, "Label_Level_Title"));
-			Assert.Equal(score, seen.Single(l => l.StartsWith("score: ")));
+			Assert.Equal(player.score(quitting), player.score(seen));
+			// the clock is back where level 2 started, half a second earlier than at the quit
+			float left = float.Parse(player.label(quitting, "Label_ActTimer"));
+			Assert.InRange(float.Parse(player.label(seen, "Label_ActTimer")), left - 1, left);
 			again.clear_level();
 			again.quit();
 
@@ -257,18 +277,23 @@ namespace tests
 		}
 
 		[Fact]
-		public void a_new_best_is_reported_once()
+		public void each_new_best_is_reported_once()
 		{
 			using player first = new player();
-			first.into_run(1);
+			first.into_run(1).send("wait 8");
 			Assert.True(first.make_match());
 			first.send("wait 60", "wait 30");
 			first.quit();
-			Assert.Single(first.output, l => l.StartsWith("ReportScore ") && l.EndsWith(" to ia_lb_run_101"));
+			string reported = Assert.Single(first.output, l => l.StartsWith("ReportScore ") && l.EndsWith(" to ia_lb_run_101"));
 
+			// a quicker match makes a higher best, which is reported in its turn
 			using player again = new player(first.save);
-			again.send("wait 30");
-			Assert.DoesNotContain("ReportScore", again.quit());
+			again.into_run(1);
+			Assert.True(again.make_match());
+			again.send("wait 60", "wait 30");
+			again.quit();
+			string better = Assert.Single(again.output, l => l.StartsWith("ReportScore ") && l.EndsWith(" to ia_lb_run_101"));
+			Assert.True(long.Parse(better.Split(' ')[1]) > long.Parse(reported.Split(' ')[1]));
 		}
 
 		[Fact]
@@ -310,10 +335,13 @@ namespace tests
 		[Fact]
 		public void a_tall_screen_gets_the_tall_layout()
 		{
-			using player tall = new player(null, "640x1136");
-			Assert.Contains("position: (", tall.send("wait 1").quit());
-			using player normal = new player();
-			Assert.DoesNotContain("position: (", normal.send("wait 1").quit());
+			Environment.SetEnvironmentVariable("GAME_SCREEN", "640x1136");
+			host.start();
+			run("wait 1");
+			// the camera takes in about as much of the world across as on a 640x960 screen (13.3 units)
+			float across = Camera.main.ScreenPointToRay(new Vector3(640, 0, 0)).origin.x - Camera.main.ScreenPointToRay(Vector3.zero).origin.x;
+			Assert.InRange(across, 12.5f, 13.5f);
+			Assert.Equal(0.85f, GameObject.Find("Match_Holder").transform.localScale.x, 3);
 		}
 	}
 }

@@ -27,14 +27,13 @@ namespace tests
 		public readonly List<string> output = new List<string>();
 		public readonly string save;
 
-		public player(string save_folder = null, string screen = null)
+		public player(string save_folder = null)
 		{
 			save = save_folder ?? new_save();
 			ProcessStartInfo info = new ProcessStartInfo("dotnet", "exec \"" + Path.Combine(AppContext.BaseDirectory, "example.dll") + "\"");
 			info.RedirectStandardInput = true;
 			info.RedirectStandardOutput = true;
 			info.Environment["GAME_SAVE_DIR"] = save;
-			if (screen != null) info.Environment["GAME_SCREEN"] = screen;
 			process = Process.Start(info);
 			process.OutputDataReceived += (sender, e) => { if (e.Data == null) lines.CompleteAdding(); else lines.Add(e.Data); };
 			process.BeginOutputReadLine();
@@ -89,6 +88,11 @@ namespace tests
 			return seen.Single(l => l.StartsWith("shown: ")).Substring(7).Split(", ").Contains(name);
 		}
 
+		public static long score(List<string> seen)
+		{
+			return long.Parse(seen.Single(l => l.StartsWith("score: ")).Substring(7));
+		}
+
 		public static int[] matches(List<string> seen)
 		{
 			string line = seen.FirstOrDefault(l => l.StartsWith("matches: "));
@@ -122,12 +126,14 @@ namespace tests
 			return false;
 		}
 
-		// Makes the level's matches and waits for what comes next.
-		public void clear_level()
+		// Makes the level's matches and waits for what comes next; gives the score seen after the last match.
+		public long clear_level()
 		{
 			int needed = matches(look())[1];
 			for (int i = 0; i < needed; i++) Assert.True(make_match(), printed);
+			long after = score(look());
 			send("wait 2");
+			return after;
 		}
 
 		public void Dispose()
@@ -138,13 +144,14 @@ namespace tests
 
 	/// <summary>
 	/// The game started in this process as the start program starts it, for what a test has to reach by
-	/// its own calls. Each test gets a new scene, a new save and a reachable store.
+	/// its own calls. Each test gets a new scene, a new save, a 640x960 screen and a reachable store.
 	/// </summary>
 	public abstract class in_process
 	{
 		protected in_process()
 		{
 			Environment.SetEnvironmentVariable("GAME_SAVE_DIR", player.new_save());
+			Environment.SetEnvironmentVariable("GAME_SCREEN", null);
 			Engine.unload_scene();
 			// The game's static events outlive a scene, as in Unity: a new game starts without them.
 			foreach (Type t in typeof(gameplay_director).Assembly.GetTypes())

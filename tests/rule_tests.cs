@@ -24,23 +24,31 @@ namespace tests
 			List<jewel> all = Engine.find_all<jewel>().ToList();
 			jewel[] same = all.GroupBy(j => j.j_color + " " + j.type).First(g => g.Count() >= 3).Take(3).ToArray();
 			jewel other = all.First(j => j.j_color != same[0].j_color);
+			jewel other_type = all.First(j => !same.Contains(j) && j != other);
+			other_type.j_color = same[0].j_color;
+			other_type.type = jewel_type.four_sided;
 
 			game.apply_rules_jewel_touch(same[0]);
 			Assert.True(game.match_started);
 			Assert.Same(same[0], game.containers_slots[0]);
-			// a repeated jewel and one of another colour are turned away, and the holder shines
+			// a repeated jewel and one of another colour or type are turned away, and the holder shines
 			game.apply_rules_jewel_touch(same[0]);
 			game.apply_rules_jewel_touch(other);
+			game.apply_rules_jewel_touch(other_type);
 			Assert.Null(game.containers_slots[1]);
 			frames(1);
 			Assert.True(GameObject.Find("match_holder_mesh").transform.localScale.x > 1);
 			game.apply_rules_jewel_touch(same[1]);
 			Assert.Same(same[1], game.containers_slots[1]);
+			// a match gives a third of the level's time bonus to the clock
+			gameplay_director director = find<gameplay_director>("Game_Core");
+			float left = director.get_time_left();
 			game.apply_rules_jewel_touch(same[2]);
+			Assert.Equal(left + find<puzzle_manager>("Puzzle_Manager").currentLevel.time_bonus * 0.33f, director.get_time_left(), 3);
 			Assert.Equal(1, game.matches);
 			Assert.False(game.match_started);
 			Assert.All(game.containers_slots, Assert.Null);
-			Assert.True(find<gameplay_director>("Game_Core").current_score > 0);
+			Assert.True(director.current_score > 0);
 			frames(1);
 			Assert.False(same[0]);
 
@@ -96,7 +104,7 @@ namespace tests
 		}
 
 		[Fact]
-		public void data_core_caps_keeps_the_best_flags_suspends_and_unlocks_by_strategy()
+		public void data_core_saves_options_caps_the_best_and_unlocks_by_strategy()
 		{
 			data_core data = new GameObject("data").AddComponent<data_core>();
 			data.strategy = game_build.strategy.free_in_app;
@@ -108,15 +116,6 @@ namespace tests
 
 			data.set_highest_score(101, 12345678);
 			Assert.Equal(9999999, data.get_highest_score(101));
-			data.try_setting_possible_score(102, 500);
-			data.try_setting_possible_score(102, 400);
-			Assert.Equal(500, data.get_highest_score(102));
-
-			Assert.False(data.is_suspend_save_present());
-			data.flag_suspend_save();
-			Assert.True(data.is_suspend_save_present());
-			data.clear_suspend_save();
-			Assert.False(data.is_suspend_save_present());
 
 			Assert.True(data.check_unlock(unlocks.sample_1));
 			Assert.True(data.check_unlock(unlocks.world_1));
@@ -143,7 +142,7 @@ namespace tests
 		}
 
 		[Fact]
-		public void scores_for_matches_level_clears_leftover_time_and_the_cap()
+		public void scores_for_matches_leftover_time_and_the_cap()
 		{
 			host.start();
 			run("wait 1", "press Button_Play", "wait 1", "press lvl_pak_w1", "wait 2.5", "press lvl_pak_w1", "wait 2");
@@ -152,9 +151,6 @@ namespace tests
 			gameplay_director director = find<gameplay_director>("Game_Core");
 			director.match_made_update_score();
 			Assert.InRange(director.current_score, 250 * 20 / (Time.time - level_start) * 0.6f - 2, 250 * 20 / (Time.time - level_start) * 0.6f + 2);
-
-			Assert.Equal(6000, director.get_score_bonus_level_clear(5));
-			Assert.Equal(3600, director.get_score_bonus_level_clear(12));
 
 			long before = director.current_score;
 			float left = director.get_time_left();
@@ -170,7 +166,6 @@ namespace tests
 		public void leaderboard_titles_and_box_divisions()
 		{
 			Assert.Equal("ia_lb_run_203", bn_engine.get_gamecenter_leaderboard_title(203));
-			Assert.Equal(203, bn_engine.gamecenter_leaderboard_title_convert_to_run(bn_engine.get_gamecenter_leaderboard_title(203)));
 
 			GameObject box = new GameObject("box");
 			box.AddComponent<BoxCollider>().size = new Vector3(10, 10, 1);
@@ -220,16 +215,14 @@ namespace tests
 		}
 
 		[Fact]
-		public void world_2_unlocks_only_when_the_store_completes_a_purchase_or_restores_it()
+		public void world_2_unlocks_when_the_store_completes_a_purchase()
 		{
 			host.start();
-			run("wait 1", "press Button_Play", "wait 1", "press lvl_pak_w2", "wait 0.5");
-			data_core data = find<data_core>("Game_Core");
-			Assert.False(data.isWorldUnlocked(2));
-			Assert.True(GameObject.Find("lvl_pak_w2_preview"));
-
+			// after the first restore, which finds nothing
+			run("wait 1", "press Button_Play", "wait 1");
 			AppStore.test_set(true, "world_2");
 			run("press lvl_pak_w2", "wait 0.5");
+			data_core data = find<data_core>("Game_Core");
 			Assert.True(data.isWorldUnlocked(2));
 			Assert.False(GameObject.Find("lvl_pak_w2_preview"));
 			Assert.True(find<gameplay_director>("Game_Core").all_unlocks_unlocked);

@@ -51,7 +51,7 @@ namespace UnityEngine
 		Mesh shared;
 		[NonSerialized] bool owned;
 
-		public Mesh sharedMesh { get { return shared; } set { shared = value; owned = false; } }
+		public Mesh sharedMesh { set { shared = value; owned = false; } }
 
 		// Reading mesh gives this filter its own copy, as in Unity.
 		public Mesh mesh
@@ -98,6 +98,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		public Vector2 mainTextureOffset;
 
 		public Material(string name) { this.name = name; }
 
@@ -105,6 +106,7 @@ namespace UnityEngine
 		{
 			name = source.name;
 			values = new Dictionary<string, object>(source.values);
+			mainTextureOffset = source.mainTextureOffset;
 		}
 
 		public void SetFloat(string property, float value) { values[property] = value; }

@@ -200,13 +200,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random generator = new System.Random();
-		static int current_seed;
 
-		public static int seed
-		{
-			get { return current_seed; }
-			set { current_seed = value; generator = new System.Random(value); }
-		}
+		public static int seed { set { generator = new System.Random(value); } }
 
 		// The maximum is excluded for ints and included for floats, as in Unity.
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }

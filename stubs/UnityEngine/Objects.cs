@@ -131,7 +131,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public Camera camera { get { return gameObject.camera; } }
 		public override string name { get { return gameObject == null ? "" : gameObject.name; } set { gameObject.name = value; } }
 
 		// A component made with new and never added to an object counts as null, as in Unity.

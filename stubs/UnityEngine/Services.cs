@@ -11,7 +11,7 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float timeScale { get; set; } = 1;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeSinceLevelLoad { get { return time; } }
 	}
@@ -98,7 +98,7 @@ namespace UnityEngine
 	// Editor drawing: nothing to draw without the editor.
 	public static class Gizmos
 	{
-		public static Color color { get; set; }
+		public static Color color { set { } }
 
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }

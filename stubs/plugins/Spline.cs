@@ -6,10 +6,10 @@ using UnityEngine;
 
 public class Spline : MonoBehaviour
 {
-	public enum InterpolationMode { Hermite, Linear }
+	public enum InterpolationMode { Hermite }
 	public enum UpdateMode { DontUpdate, EveryFrame }
-	public enum RotationMode { None, Tangent }
-	public enum TangentMode { UseNormalizedTangents, UseTangents }
+	public enum RotationMode { Tangent }
+	public enum TangentMode { UseTangents }
 
 	public InterpolationMode interpolationMode;
 	public UpdateMode updateMode;
@@ -33,14 +33,12 @@ public class Spline : MonoBehaviour
 		int i = (int)f;
 		float u = f - i;
 		Vector3 p0 = p[(i - 1 + n) % n], p1 = p[i % n], p2 = p[(i + 1) % n], p3 = p[(i + 2) % n];
-		if (interpolationMode == InterpolationMode.Linear) return p1 + (p2 - p1) * u;
 		// Catmull-Rom through the nodes.
 		return 0.5f * (2 * p1 + (p2 - p0) * u + (2 * p0 - 5 * p1 + 4 * p2 - p3) * (u * u) + (3 * p1 - p0 - 3 * p2 + p3) * (u * u * u));
 	}
 
 	public Quaternion GetOrientationOnSpline(float t)
 	{
-		if (rotationMode == RotationMode.None) return Quaternion.identity;
 		Vector3 ahead = GetPositionOnSpline(t + 0.001f > 1 ? t - 1 + 0.001f : t + 0.001f);
 		return Quaternion.LookRotation(ahead - GetPositionOnSpline(t), Vector3.up);
 	}
