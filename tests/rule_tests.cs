@@ -240,17 +240,42 @@ namespace tests
 		}
 
 		[Fact]
+		public void a_show_turns_on_only_what_its_hide_turned_off_and_not_under_a_hidden_element()
+		{
+			GameObject panel = new GameObject("panel");
+			ngui_show_element outer = panel.AddComponent<ngui_show_element>();
+			BoxCollider box = panel.AddComponent<BoxCollider>();
+			GameObject off = new GameObject("off");
+			off.transform.parent = panel.transform;
+			Renderer left_off = off.AddComponent<MeshRenderer>();
+			left_off.enabled = false;
+			GameObject inside = new GameObject("inside");
+			inside.transform.parent = panel.transform;
+			ngui_show_element inner = inside.AddComponent<ngui_show_element>();
+			UILabel label = inside.AddComponent<UILabel>();
+
+			outer.hide();
+			inner.hide();
+			Assert.False(box.enabled || label.enabled);
+			outer.show();
+			Assert.True(box.enabled);
+			Assert.False(label.enabled || left_off.enabled);
+			inner.show();
+			Assert.True(label.enabled);
+		}
+
+		[Fact]
 		public void without_a_store_buying_and_restoring_show_the_online_message()
 		{
 			AppStore.test_set(false);
 			host.start();
 			run("wait 1", "press Button_Play", "wait 1", "press lvl_pak_w2", "wait 0.5");
-			Assert.True(find<ngui_show_element>("Panel_OK_Message").shown);
+			Assert.True(find<UILabel>("Label_OK_Message").enabled);
 			Assert.Equal("For In-App Purchases\nYour Device Needs\nTo Be Online", find<UILabel>("Label_OK_Message").text);
 			run("press Button_OK", "wait 0.5");
-			Assert.False(find<ngui_show_element>("Panel_OK_Message").shown);
+			Assert.False(find<UILabel>("Label_OK_Message").enabled);
 			run("press Restore Previous Purchases", "wait 0.5");
-			Assert.True(find<ngui_show_element>("Panel_OK_Message").shown);
+			Assert.True(find<UILabel>("Label_OK_Message").enabled);
 			Assert.False(find<data_core>("Game_Core").isWorldUnlocked(2));
 		}
 
