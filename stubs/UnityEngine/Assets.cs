@@ -153,10 +153,9 @@ namespace UnityEngine
 
 		public WWW(string url) { request = client.GetStringAsync(url); }
 
-		public bool isDone { get { return request.IsCompleted; } }
 		public string error { get { return request.IsFaulted ? request.Exception.InnerException.Message : null; } }
 		public string text { get { return request.IsCompletedSuccessfully ? request.Result : ""; } }
 
-		internal override bool keep_waiting { get { return !isDone; } }
+		internal override bool keep_waiting { get { return !request.IsCompleted; } }
 	}
 }

@@ -63,7 +63,7 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public bool activeSelf { get { return active_self; } }
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return alive && active_self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -204,7 +204,7 @@ namespace UnityEngine
 			set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
 		}
 
-		public Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 

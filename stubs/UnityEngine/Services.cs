@@ -39,7 +39,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 
 		// The save folder comes from the GAME_SAVE_DIR setting.
-		public static string persistentDataPath
+		internal static string persistentDataPath
 		{
 			get { return Environment.GetEnvironmentVariable("GAME_SAVE_DIR") ?? Path.Combine(Path.GetTempPath(), "game_save"); }
 		}
