@@ -52,11 +52,9 @@ public class bound_tinter : MonoBehaviour {
 
 	private void get_vertical_bounds()
 	{
-		// set to arbitrary values that will be over-written
-		v_bound_low = -1;
-		// Bounds start at -1 and 1, so they always span at least 2 and the division below never
-		// hits zero.
-		v_bound_high = 1;
+		// set to values that the first vertex over-writes
+		v_bound_low = float.MaxValue;
+		v_bound_high = float.MinValue;
 		
 		for(int i = 0; i < m.vertices.Length; i++)
 		{
@@ -118,8 +116,8 @@ public class bound_tinter : MonoBehaviour {
 	
 	private float get_percentage_between_bounds(float val, float low_bound, float high_bound)
 	{
-		// With low -1 and high 3, a vertex at y 1 gives 0.5, a mid blend.
-		float r = (val - low_bound) / (high_bound - low_bound);
+		// With low -1 and high 3, a vertex at y 1 gives 0.5, a mid blend; a flat mesh takes color_1.
+		float r = high_bound > low_bound ? (val - low_bound) / (high_bound - low_bound) : 0;
 		
 		return r;
 	}
@@ -137,9 +135,7 @@ public class bound_tinter : MonoBehaviour {
 		if(m != null)
 		{
 			// dynamic draw for spin animation
-			float abs_low = Mathf.Abs(v_bound_low);
-			// Equals high minus low, since low is never above -1.
-			float height = abs_low + v_bound_high;
+			float height = v_bound_high - v_bound_low;
 			
 			Vector3 bound_size = new Vector3(m.bounds.size.x, height, m.bounds.size.z);
 			

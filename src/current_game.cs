@@ -82,6 +82,9 @@ public class current_game : MonoBehaviour
 	public void reset_match_size( int size )
 	{
 		Debug.Log( "***current_game reset_match_size : " + size);
+		// the match in hand and its fx set were made for the old size
+		clear_current_match();
+		new_match_fx_set_created = false;
 		rules_match_size = size;
 		
 		matchHolder.reset_sockets(rules_match_size);

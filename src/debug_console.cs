@@ -16,6 +16,10 @@ public class debug_console : MonoBehaviour {
 		Application.RegisterLogCallback(new Application.LogCallback(MyCallback));
 	}
 	
+	void OnDisable() {
+		Application.RegisterLogCallback(null);
+	}
+	
 	void MyCallback( string condition, string stacktrace, LogType type){
 		mylog +="\n"+condition;
 		logcalled++;

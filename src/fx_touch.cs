@@ -110,9 +110,9 @@ public class fx_touch : MonoBehaviour
 		val = Mathf.Lerp(ring_2_s,2,value);
 		ring_2.transform.localScale = new Vector3(val,val,val);
 		
-		// Ring 3 reuses ring_2_s and the ring 2 timing, so it scales exactly like ring 2.
+		// Ring 3 grows from its own start scale on the ring 2 timing.
 		value = play_time/1;
-		val = Mathf.Lerp(ring_2_s,2,value);
+		val = Mathf.Lerp(ring_3_s,2,value);
 		ring_3.transform.localScale = new Vector3(val,val,val);
 	}
 	

@@ -544,8 +544,9 @@ public class gameplay_director: MonoBehaviour {
 			     }
 				enter_state_playing_puzzle();
 				start_new_level_from_txt(current_level);
+				// start_game_specific_run_level adds the bonus itself in the sample branch
+				add_time(puzzleManager.currentLevel.time_bonus);
 			}
-			add_time(puzzleManager.currentLevel.time_bonus);
 			show_timer_bonus(puzzleManager.currentLevel.time_bonus);
 			time_since_last_match.Reset();
 			debug_level_elapsed.Reset();
@@ -876,9 +877,10 @@ public class gameplay_director: MonoBehaviour {
 			
 			else if(action == ui_action.choose_puzzle_NEW) //start_new_level
 			{
-				// One level of the current run, on a fresh clock; level_over returns to choose_puzzle.
+				// One level of the current run, on a fresh clock and score; level_over returns to choose_puzzle.
 				playMode = play_mode.single_level;
 				current_level = extra_value;
+				current_score = 0;
 				act_timer.Reset();
 				start_game_specific_run_level(puzzleManager.run_id, extra_value);
 			}

@@ -113,12 +113,12 @@ public class jewel_placer : MonoBehaviour {
 				jewel_list[j].point_on_spline += speed;
 				
 				// Wraps past either end so the position stays inside 0..1; the overshoot is
-				// dropped rather than carried over.
+				// carried over, keeping the spacing.
 				if (jewel_list[j].point_on_spline > 1) {
-					jewel_list[j].point_on_spline = 0;	
+					jewel_list[j].point_on_spline -= 1;	
 				}
 				else if (jewel_list[j].point_on_spline < 0) {
-					jewel_list[j].point_on_spline = 1;
+					jewel_list[j].point_on_spline += 1;
 				}
 				
 				jewel_list[j].gameObject.transform.position = spline.GetPositionOnSpline (jewel_list[j].point_on_spline);

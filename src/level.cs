@@ -26,13 +26,13 @@ public class level : MonoBehaviour {
 		if (on) {
 			update_nPlacers ();
 			
-			// When the last act ends, current_act equals acts.Length while on is false, so this
-			// indexing only runs while on.
+			// When the last act ends, current_act equals acts.Length while on is false, so the
+			// indexing here and in the clear check only runs while on.
 			if (acts[current_act].is_act_completed()) {
 				goto_next_act();
 			}
 			
-			if (clear_check_needed) {
+			if (on && clear_check_needed) {
 				acts[current_act].check_gameplay_clears();
 				clear_check_needed = false;
 			}

@@ -33,7 +33,7 @@ public class match_counter : MonoBehaviour {
 	}
 	
 	public void show_slot(bool show, int slot){
-		sockets[slot].transform.Find("hole").renderer.enabled = true;
+		sockets[slot].transform.Find("hole").renderer.enabled = show;
 	}
 	
 	public void display(int match_count){

@@ -24,7 +24,9 @@ public class match_holder_shimmer : MonoBehaviour {
 	void Update () {
 		if(activated && lerp_timer < lerp_length)
 		{
-			// For example, at 0.25 s the amount is 0.5, giving shine 1 and an x-scale of +0.02.
+			lerp_timer += Time.deltaTime;
+			// For example, at 0.25 s the amount is 0.5, giving shine 1 and an x-scale of +0.02;
+			// the last frame reaches 1.
 			float lerp_amount = lerp_timer / lerp_length;
 
 			if(lerp_amount > 1)
@@ -32,8 +34,6 @@ public class match_holder_shimmer : MonoBehaviour {
 
 			apply_shine(lerp_amount);
 			apply_scale_anim(lerp_amount);
-
-			lerp_timer += Time.deltaTime;
 		}
 	}
 

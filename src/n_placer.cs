@@ -56,9 +56,8 @@ public class n_placer : MonoBehaviour {
 		
 		if (on && placement_delay.elapsed > delay && !placement_complete) {
 			placement_delay.Reset();
-			// created_count starts at 0 and is raised before use, so slot 0 is never filled and at
-			// most limit-1 items are made, e.g. limit 10 gives 9 items in slots 1..9.
-			if (created_count < bannana_limit-1) {
+			// created_count is the next slot to fill, so limit 10 gives 10 items in slots 0..9.
+			if (created_count < bannana_limit) {
 				place_on_spline (source_bannana, 0);
 			}
 			else {
@@ -100,7 +99,6 @@ public class n_placer : MonoBehaviour {
 		new_b.gameObject.transform.position = target_spline.GetPositionOnSpline (pointOnSpline);
 		new_b.gameObject.transform.rotation = target_spline.GetOrientationOnSpline (pointOnSpline);		
 
-		created_count ++;
 		created_bannanas[created_count] = new_b.GetComponent<bannana>();	
 		new_b.transform.parent = bannana_container.transform;
 		
@@ -111,7 +109,7 @@ public class n_placer : MonoBehaviour {
 		if (created_bannanas[created_count].type == b_type.blue) {
 			make_bannana_blue (created_count);
 		}
-		
+		created_count ++;
 	}
 	
 	private void create_bannana_type_script () {

@@ -86,11 +86,11 @@ public class sa_txt_level_parser
         TextAsset t = txt;
 
         string[] s_array = t.text.Split("\n"[0]);
-        // 0 is the not-found result. Calling this also sets level_parsing_done when the id is
+        // -1 is the not-found result. Calling this also sets level_parsing_done when the id is
         // missing.
         int start_line = find_level_define_start_line(id, s_array);
 
-        if (start_line == 0)
+        if (start_line == -1)
         {
             return false;
         }
@@ -110,7 +110,7 @@ public class sa_txt_level_parser
         }
 
         level_parsing_done = true;
-        return 0;
+        return -1;
     }
 
     public void set_texture_on_mat(Material m, Texture2D t)
@@ -695,7 +695,7 @@ public class sa_txt_level_parser
                 current_level.rotation_offset = new Vector3(i, orig_v3.y, orig_v3.z);
 
             if (line[1].Trim() == "y")
-                current_level.rotation_offset = new Vector3(orig_v3.y, i, orig_v3.z);
+                current_level.rotation_offset = new Vector3(orig_v3.x, i, orig_v3.z);
 
             if (line[1].Trim() == "z")
                 current_level.rotation_offset = new Vector3(orig_v3.x, orig_v3.y, i);
@@ -732,7 +732,7 @@ public class sa_txt_level_parser
                 current_level.position_offset = new Vector3(i, orig_v3.y, orig_v3.z);
 
             if (line[1].Trim() == "y")
-                current_level.position_offset = new Vector3(orig_v3.y, i, orig_v3.z);
+                current_level.position_offset = new Vector3(orig_v3.x, i, orig_v3.z);
 
             if (line[1].Trim() == "z")
                 current_level.position_offset = new Vector3(orig_v3.x, orig_v3.y, i);

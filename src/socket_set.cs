@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Draws one sphere gizmo per entry; sockets must not be null.
+/// Draws one sphere gizmo at each socket, an offset local to this object; sockets must not be null.
 /// </summary>
 public class socket_set : MonoBehaviour {
 	
@@ -13,7 +13,7 @@ public class socket_set : MonoBehaviour {
 		
 		for(int i = 0; i < sockets.Length; i++)
 		{
-		Gizmos.DrawWireSphere(transform.position, 0.05f);
+		Gizmos.DrawWireSphere(transform.TransformPoint(sockets[i]), 0.05f);
 		}
 	}
 }

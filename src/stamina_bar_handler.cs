@@ -44,7 +44,7 @@ public class stamina_bar_handler : MonoBehaviour
         }
         else if (amount < 0.7f)
         {
-            stat_color = Color.Lerp(badColor, badColor, amount / 0.7f);
+            stat_color = Color.Lerp(badColor, neutralColor, amount / 0.7f);
         }
         else if (amount < 0.3f)
         {

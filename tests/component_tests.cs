@@ -67,9 +67,10 @@ namespace tests
 			fade.extra_widget = backing;
 			frames(1);
 
-			// low vertices lean to colour 1, high ones to colour 2
+			// the lowest vertices take colour 1, the highest colour 2
 			Color[] colors = pane.GetComponent<MeshFilter>().mesh.colors;
-			Assert.True(colors[0].r > colors[0].b && colors[2].b > colors[0].b);
+			Assert.Equal(Color.red, colors[0]);
+			Assert.Equal(Color.blue, colors[2]);
 			stamina.turn_on();
 			shimmer.start_shine();
 			fade.reset_fade(1, 0.5f);
@@ -163,7 +164,7 @@ namespace tests
 			frames(90);
 			n_placer first = acts[0].nPlacers[0];
 			Assert.True(first.placement_complete);
-			Assert.Equal(3, first.count_soiled_bannanas());
+			Assert.Equal(4, first.count_soiled_bannanas());
 			float along = first.created_bannanas[1].point_on_spline;
 			frames(2);
 			Assert.True(first.created_bannanas[1].point_on_spline > along);
@@ -173,8 +174,14 @@ namespace tests
 			foreach (bannana b in first.created_bannanas) if (b != null) b.type = b_type.normal;
 			lvl.checkGameplayClears();
 			Assert.True(acts[0].is_act_completed());
-			frames(90);
-			// then the second act runs and ends the level
+			// then the second act runs and ends the level, with a clear check pending as it ends
+			string printed = "";
+			for (int i = 0; i < 90; i++)
+			{
+				lvl.clear_check_needed = true;
+				printed += run("wait 0.01");
+			}
+			Assert.DoesNotContain("Exception", printed);
 			Assert.Equal(2, lvl.current_act);
 			Assert.True(acts[1].nPlacers[0].placement_complete);
 			Assert.True(lvl.level_completed);

@@ -166,9 +166,14 @@ namespace tests
 			p.look();
 			Assert.Contains("run id: 101 world: 1", p.printed);
 			Assert.Contains("starting new level: 2", p.printed);
-			p.clear_level();
-			p.look();
+			int needed = player.matches(p.look())[1];
+			for (int i = 0; i < needed; i++) Assert.True(p.make_match(), p.printed);
+			float left = float.Parse(player.label(p.look(), "Label_ActTimer"));
+			List<string> seen = p.send("wait 2").look();
 			Assert.Contains("run id: 202 world: 2", p.printed);
+			// the next pair's time bonus goes on the clock once
+			float bonus = float.Parse(player.label(seen, "Label_ActTimer_Bonus"));
+			Assert.InRange(float.Parse(player.label(seen, "Label_ActTimer")), left - 2 + bonus - 0.3f, left - 2 + bonus + 0.3f);
 		}
 
 		[Fact]
@@ -193,12 +198,20 @@ namespace tests
 		public void a_level_button_plays_that_level()
 		{
 			using player p = new player();
-			// the second of level_choice's buttons, on the left of the level choice screen
-			List<string> seen = p.send("wait 1", "press Button_Play", "wait 1", "tap 56 554", "wait 1").look();
-			Assert.Contains("run id: 101 world: 1", p.printed);
+			p.into_run(1);
+			Assert.True(p.make_match());
+			// after a marathon, the second of level_choice's buttons, on the left of the level choice screen
+			List<string> seen = p.send("wait 60", "press Button_Back", "wait 0.5", "tap 56 554", "wait 1").look();
 			Assert.Contains("starting new level: 2", p.printed);
 			Assert.Equal("Level 2", player.label(seen, "Label_Level_Title"));
 			Assert.NotEmpty(player.jewels(seen));
+			// alone, on a clock of its own time bonus and from no score
+			Assert.Equal("19.0", player.label(seen, "Label_ActTimer"));
+			Assert.Equal(0, player.score(seen));
+			p.clear_level();
+			seen = p.look();
+			Assert.True(player.shown(seen, "Panel_Level_Select"));
+			Assert.DoesNotContain("starting new level: 3", p.printed);
 		}
 
 		[Fact]

@@ -57,6 +57,13 @@ namespace tests
 			game.current_match_cancelled();
 			Assert.False(game.match_started);
 			Assert.Null(game.containers_slots[0]);
+
+			// a larger match size drops the match in hand; the next touch starts one with an effect a slot
+			game.apply_rules_jewel_touch(other);
+			game.reset_match_size(4);
+			game.apply_rules_jewel_touch(other);
+			Assert.Same(other, game.containers_slots[0]);
+			Assert.Equal(4, game.match_fx.Length);
 		}
 
 		static List<jewel_recipe> recipes(params jewel_color[] colors)
@@ -98,6 +105,7 @@ namespace tests
 
 			Assert.True(parser.does_level_exist(2));
 			Assert.False(parser.does_level_exist(3));
+			Assert.True(new sa_txt_level_parser { txt = new TextAsset("newlevel 1\n") }.does_level_exist(1));
 			s_level missing = new sa_txt_level_parser { txt = parser.txt }.parse_level(3);
 			Assert.Empty(missing.creatures);
 			Assert.Equal(15, missing.time_bonus);
