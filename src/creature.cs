@@ -205,11 +205,11 @@ public class creature : MonoBehaviour
 		
 		new_spline_go.transform.parent = gameObject.transform;
 		
-		SplineControlNode[] ccc = new_spline_go.GetComponentsInChildren<SplineControlNode>();
+		SplineControlNode[] control_nodes = new_spline_go.GetComponentsInChildren<SplineControlNode>();
 		
 		// Offsets are applied in world space to every control node, including nested ones, e.g.
 		// x_offset 2 moves a node at x 1 to x 3.
-		foreach( SplineControlNode n in ccc )
+		foreach( SplineControlNode n in control_nodes )
 		{
 			Vector3 v = n.transform.position;
 			

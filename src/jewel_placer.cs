@@ -240,8 +240,8 @@ public class jewel_placer : MonoBehaviour {
 	/// </summary>
 	public void update_rotation (jewel j) {
 		
-		float r_snail = spin_speed * Time.deltaTime;
-		jewel_spin += r_snail;
+		float spin_step = spin_speed * Time.deltaTime;
+		jewel_spin += spin_step;
 		if (jewel_spin > 360) {
 			jewel_spin = 0;
 		}

@@ -83,9 +83,7 @@ public class sa_txt_level_parser
 
     public bool does_level_exist(int id)
     {
-        TextAsset t = txt;
-
-        string[] s_array = t.text.Split("\n"[0]);
+        string[] s_array = txt.text.Split("\n"[0]);
         // -1 is the not-found result. Calling this also sets level_parsing_done when the id is
         // missing.
         int start_line = find_level_define_start_line(id, s_array);
@@ -181,12 +179,10 @@ public class sa_txt_level_parser
         if (line[0].Trim() == "new_creature")
         {
 
-            // This local hides the current_creature field. line[1] is the name of the spline the
-            // creature follows.
-            string current_creature = line[1].Trim();
+            string spline_name = line[1].Trim();
             current_level.creatures.Add(create_creature());
 
-            Spline s = bn_engine.get_spline_by_name(current_creature);
+            Spline s = bn_engine.get_spline_by_name(spline_name);
 
             if (s) 
             {
@@ -198,11 +194,11 @@ public class sa_txt_level_parser
             else
             {
                 if (Debug.isDebugBuild && debug_parse_log)
-                    Debug.Log("** spline not found\t" + current_creature);
+                    Debug.Log("** spline not found\t" + spline_name);
             }
 
             if (Debug.isDebugBuild && debug_parse_log)
-                Debug.Log("&& new creature: " + current_creature);
+                Debug.Log("&& new creature: " + spline_name);
         }
 
         // shift, size, z, x, y and r have no creature-count guard. They throw if they come before
@@ -684,7 +680,7 @@ public class sa_txt_level_parser
         //--------------
         if (line[0].Trim() == "level_r")
         {
-            float i = float.Parse(line[2].Trim());
+            float angle = float.Parse(line[2].Trim());
             // Built from the transform's current angles, not from rotation_offset. A later level_r
             // replaces an earlier one instead of combining with it. With angles (0,0,0), "level_r
             // x 30" followed by "level_r z 10" leaves (0,0,10).
@@ -692,13 +688,13 @@ public class sa_txt_level_parser
 
 
             if (line[1].Trim() == "x")
-                current_level.rotation_offset = new Vector3(i, orig_v3.y, orig_v3.z);
+                current_level.rotation_offset = new Vector3(angle, orig_v3.y, orig_v3.z);
 
             if (line[1].Trim() == "y")
-                current_level.rotation_offset = new Vector3(orig_v3.x, i, orig_v3.z);
+                current_level.rotation_offset = new Vector3(orig_v3.x, angle, orig_v3.z);
 
             if (line[1].Trim() == "z")
-                current_level.rotation_offset = new Vector3(orig_v3.x, orig_v3.y, i);
+                current_level.rotation_offset = new Vector3(orig_v3.x, orig_v3.y, angle);
 
             if (Debug.isDebugBuild && debug_parse_log)
                 Debug.Log("&& level_r added");
@@ -724,18 +720,18 @@ public class sa_txt_level_parser
         //--------------
         if (line[0].Trim() == "level_pos")
         {
-            float i = float.Parse(line[2].Trim());
+            float coordinate = float.Parse(line[2].Trim());
             // Same replacement rule as level_r, based on the transform's current local position.
             Vector3 orig_v3 = current_level.transform.localPosition;
 
             if (line[1].Trim() == "x")
-                current_level.position_offset = new Vector3(i, orig_v3.y, orig_v3.z);
+                current_level.position_offset = new Vector3(coordinate, orig_v3.y, orig_v3.z);
 
             if (line[1].Trim() == "y")
-                current_level.position_offset = new Vector3(orig_v3.x, i, orig_v3.z);
+                current_level.position_offset = new Vector3(orig_v3.x, coordinate, orig_v3.z);
 
             if (line[1].Trim() == "z")
-                current_level.position_offset = new Vector3(orig_v3.x, orig_v3.y, i);
+                current_level.position_offset = new Vector3(orig_v3.x, orig_v3.y, coordinate);
 
             if (Debug.isDebugBuild && debug_parse_log)
                 Debug.Log("&& level_r added");

@@ -73,11 +73,11 @@ public class touch_handler : MonoBehaviour {
 		// Note: This is a good way to make sure the script is atached
 		if(pickedObject.name == "lvl_button")
 		{
-			ngui_button_send_message gameObject = pickedObject.GetComponent <ngui_button_send_message> ();
+			ngui_button_send_message button = pickedObject.GetComponent <ngui_button_send_message> ();
 			
-			if(gameObject != null)
+			if(button != null)
 			{
-				gameObject.sendButtonMessage();
+				button.sendButtonMessage();
 			}
 		}
 		
