@@ -63,7 +63,7 @@ public class Mesh_Helper : MonoBehaviour {
 	
 	public static void adjust_mesh_colors(GameObject game_object, Color color_adjustment)
 	{
-		Mesh mesh = (Mesh) game_object.GetComponent <MeshFilter>().mesh;
+		Mesh mesh = game_object.GetComponent <MeshFilter>().mesh;
 	
 		// Check the old color list NOT NULL
 		if(mesh.colors != null)

@@ -23,7 +23,7 @@ public class bound_tinter : MonoBehaviour {
 		
 		// Reading .mesh gives this renderer its own mesh copy, so tinting does not touch the
 		// shared asset.
-		m = (Mesh) gameObject.GetComponent <MeshFilter>().mesh;
+		m = gameObject.GetComponent <MeshFilter>().mesh;
 
 		// check that collider colors are not null and make dummy colors list
 		// of white (no tint)

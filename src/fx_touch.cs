@@ -97,8 +97,6 @@ public class fx_touch : MonoBehaviour
 		
 		float val;
 		
-		float speed_adjuster = 6;
-		
 		//RING 1
 		float value = play_time/3;
 		// Ring 1 shrinks from 1.64 to 1 over 3 s. Lerp clamps, so it holds at 1 afterwards.

@@ -401,13 +401,7 @@ public class gameplay_director: MonoBehaviour {
 	
 	
 	public void check_for_suspend_save(){
-		// The suspend fields are read into locals but only the remaining count is used here, for
-		// the message.
 		if( dataCore.is_suspend_save_present() && dataCore.get_suspend_remaining() > 0 ){
-			int sr = dataCore.get_suspend_run();
-			int sl = dataCore.get_suspend_level();
-			float st = dataCore.get_suspend_time();
-			int ss = dataCore.get_suspend_score();
 			int gsr = dataCore.get_suspend_remaining();
 			
 			//debug

@@ -22,7 +22,7 @@ public class screen_helper : MonoBehaviour {
 	public static void divide_resolution(){
 		// Integer division drops an odd pixel, so 1921 becomes 960.
 		int w = Screen.width / 2;
-		int h = Screen.height / 2; ;
+		int h = Screen.height / 2;
 		Screen.SetResolution(w, h, true);
 		if(Debug.isDebugBuild == true){
 			Debug.Log("Changing resolution: w|"+ w + " h|" + h);
