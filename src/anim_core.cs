@@ -4,10 +4,7 @@ using sa_octal;
 
 public class anim_core : MonoBehaviour 
 {
-	/// <summary>
-	/// Looked up by GameObject.Find, so this is an object name, not a Unity tag.
-	/// </summary>
-	string mainCamTag = "Main Camera";
+	string mainCamName = "Main Camera";
 
 
 	// Use this for initialization
@@ -62,12 +59,12 @@ public class anim_core : MonoBehaviour
 	//rotates the picap camera which complements the digit branches rotations
 	public void camera_y( float value ) 
 	{
-		rotate_gameobject_y(GameObject.Find(mainCamTag), value);
+		rotate_gameobject_y(GameObject.Find(mainCamName), value);
 	}
 
 	public void camera_rotation( Vector3 rotation ) 
 	{
-		GameObject.Find(mainCamTag).transform.localEulerAngles = rotation;
+		GameObject.Find(mainCamName).transform.localEulerAngles = rotation;
 	}
 
 	public void ui_element_show( string title ) 

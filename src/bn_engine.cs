@@ -223,11 +223,11 @@ public class bn_engine : MonoBehaviour {
 
 		if (boundaries != null) {
 
-			float origin = boundaries.extents.x * 2;
+			float width = boundaries.extents.x * 2;
 
-			float cent = origin / 2;
+			float cent = width / 2;
 
-			float cell = origin / divisions_count;
+			float cell = width / divisions_count;
 
 			// Centre of slot i measured from the box centre: with width 10 and 5 divisions, cell
 			// is 2 and slot 0 sits at 2*0 + 1 - 5 = -4, slot 4 at +4. Only the x extent is used,
@@ -260,11 +260,11 @@ public class bn_engine : MonoBehaviour {
 
 		if (boundaries != null) {
 			
-			float origin = boundaries.extents.y * 2;
+			float height = boundaries.extents.y * 2;
 			
-			float cent = origin / 2;
+			float cent = height / 2;
 			
-			float cell = origin / divisions_count;
+			float cell = height / divisions_count;
 			
 			float result = cell * desired_slot + cell / 2 - cent;
 			
@@ -414,10 +414,7 @@ public class bn_engine : MonoBehaviour {
 		
 	}
 
-	/// <summary>
-	/// This works in world space despite the name, adding a to transform.position.
-	/// </summary>
-	public static void add_to_local_pos(GameObject go, Vector3 a){
+	public static void add_to_pos(GameObject go, Vector3 a){
 
 		Vector3 pos = go.transform.position;
 

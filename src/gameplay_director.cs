@@ -1304,11 +1304,11 @@ public class gameplay_director: MonoBehaviour {
 	//hack for toggle_mode start positions
 	//=====================
 	public void set_toggle_button(bool on, string button_name){
-		ngui_button_send_message ops_mus = GameObject.Find(button_name).GetComponent<ngui_button_send_message>();
-		if(ops_mus != null){
-			ops_mus.toggle_mode = true;
-			ops_mus.toggle_on = on;
-			ops_mus.apply_toggle_visuals();
+		ngui_button_send_message toggle_button = GameObject.Find(button_name).GetComponent<ngui_button_send_message>();
+		if(toggle_button != null){
+			toggle_button.toggle_mode = true;
+			toggle_button.toggle_on = on;
+			toggle_button.apply_toggle_visuals();
 		}	
 	}
 	
@@ -1571,13 +1571,13 @@ public class gameplay_director: MonoBehaviour {
 		
 		//move over ui with x values
 		Vector3 pos_offset = new Vector3(0.032f,0f,0f);
-		bn_engine.add_to_local_pos(GameObject.Find("Background_Time"), pos_offset);
-		bn_engine.add_to_local_pos(GameObject.Find("Background_Time_Bonus"), pos_offset);
-		bn_engine.add_to_local_pos(GameObject.Find("Background_Level_Tag"), pos_offset);
+		bn_engine.add_to_pos(GameObject.Find("Background_Time"), pos_offset);
+		bn_engine.add_to_pos(GameObject.Find("Background_Time_Bonus"), pos_offset);
+		bn_engine.add_to_pos(GameObject.Find("Background_Level_Tag"), pos_offset);
 		
-		bn_engine.add_to_local_pos(GameObject.Find("Label_ActTimer"), pos_offset);
-		bn_engine.add_to_local_pos(GameObject.Find("Label_ActTimer_Bonus"), pos_offset);
-		bn_engine.add_to_local_pos(GameObject.Find("Label_Level_Title"), pos_offset);
+		bn_engine.add_to_pos(GameObject.Find("Label_ActTimer"), pos_offset);
+		bn_engine.add_to_pos(GameObject.Find("Label_ActTimer_Bonus"), pos_offset);
+		bn_engine.add_to_pos(GameObject.Find("Label_Level_Title"), pos_offset);
 		
 		
 		//move title mesh over
